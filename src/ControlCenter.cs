@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
+using ServiceManager;
 
 public class ControlCenter : MonoBehaviour 
 {

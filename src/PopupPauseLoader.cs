@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using ServiceManager;
 
 /// <summary>
 /// Shows one of two views, pause menu or settings; the back button appears only in settings.

@@ -19,9 +19,9 @@ namespace ServiceManager
 
         public static readonly Dictionary<string, string> ParseHeaders = parseHeaders;
 
-		public const string GET_SETTINGS_URL = "https://api.parse.com/1/classes/Settings/";	     
-		public const string USER_DATA_URL = "https://api.parse.com/1/classes/UserData/";	     
-        public const string PURCHASED_DATA_URL = "https://api.parse.com/1/classes/IAP/";  
+		public static readonly string GET_SETTINGS_URL = APISettings.Instance.ParseServerUrl + "classes/Settings/";	     
+		public static readonly string USER_DATA_URL = APISettings.Instance.ParseServerUrl + "classes/UserData/";	     
+        public static readonly string PURCHASED_DATA_URL = APISettings.Instance.ParseServerUrl + "classes/IAP/";  
 
     }
 }

@@ -10,5 +10,7 @@ namespace ServiceManager
         public string ParseApplicationID;
 
         public string ParseRestAPIKey;
+
+        public string ParseServerUrl = "https://api.parse.com/1/";
     }
 }

@@ -25,6 +25,7 @@ namespace ServiceManager
 		void Start () {
 			Singleton<UserDataSynchronizer>.Instance.Init();
 			Singleton<TrackingController>.Instance.Init();                       
+			Singleton<IAPDataSynchronizer>.Instance.Init();
 
             if(DataUtil.IsDebugStat()){
                 Singleton<TestAds>.Instance.Init();

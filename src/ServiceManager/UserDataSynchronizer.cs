@@ -102,7 +102,7 @@ namespace ServiceManager
 			else
 			{
 				string parammeter = "where={\"device_uuid\":\"" + deviceUUID+ "\"}";
-				string dataURL ="https://api.parse.com/1/classes/UserData/?" + WWW.EscapeURL(parammeter);
+				string dataURL = API.USER_DATA_URL + "?" + WWW.EscapeURL(parammeter);
 				WWW www = new WWW(dataURL, null, DataUtil.GetHeaders());
 				yield return www;
 
