@@ -41,7 +41,7 @@ public static class JSON
 				return element.GetString();
 			case JsonValueKind.Number:
 				int whole;
-				return element.TryGetInt32(out whole) ? whole : element.GetDouble();
+				return element.TryGetInt32(out whole) ? (object)whole : element.GetDouble();
 			case JsonValueKind.True:
 				return true;
 			case JsonValueKind.False:

@@ -101,8 +101,8 @@ namespace ServiceManager
 			}
 			else
 			{
-				string parammeter = "where={\"device_uuid\":\"" + deviceUUID+ "\"}";
-				string dataURL = API.USER_DATA_URL + "?" + WWW.EscapeURL(parammeter);
+				string parammeter = "{\"device_uuid\":\"" + deviceUUID+ "\"}";
+				string dataURL = API.USER_DATA_URL + "?where=" + WWW.EscapeURL(parammeter);
 				WWW www = new WWW(dataURL, null, DataUtil.GetHeaders());
 				yield return www;
 
