@@ -70,13 +70,22 @@ namespace UnityEngine
 
 		internal static void Reload() { lock (_lock) values = null; }
 
+		// Read from the file on first use after a reload; call under the lock.
+		static Dictionary<string, string> Values
+		{
+			get
+			{
+				if (values == null) values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
+				return values;
+			}
+		}
+
 		static string Get(string key)
 		{
 			lock (_lock)
 			{
-				if (values == null) values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
 				string value;
-				return values.TryGetValue(key, out value) ? value : null;
+				return Values.TryGetValue(key, out value) ? value : null;
 			}
 		}
 
@@ -84,8 +93,7 @@ namespace UnityEngine
 		{
 			lock (_lock)
 			{
-				Get(key);
-				values[key] = value;
+				Values[key] = value;
 				Directory.CreateDirectory(Application.persistentDataPath);
 				File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
 			}
