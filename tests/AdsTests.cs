@@ -21,7 +21,7 @@ public class AdsTests
 	}
 
 	[Fact]
-	public void S6_ShowKeepsItsGapsAndEnableAdsAndCallsBackOnce()
+	public void S6_ShowKeepsItsGapsAndEnableAdsShowsOnlyALoadedAdAndCallsBackOnce()
 	{
 		Game.Start();
 		EngineHost.RunFrames(2);
@@ -29,6 +29,7 @@ public class AdsTests
 		Assert.True(IAdsManager.Instance.Show(delegate { calls++; }));
 		Assert.True(IAdsManager.Instance.Show(null, 0, 0));
 		Assert.Equal(1, calls);
+		Assert.Equal(2, Game.Count("Interstitial AdOpened"));
 
 		int now = Util.GetCurrentSecondTime();
 		IAdsUtil.lastShowTime = now - 5;
@@ -41,6 +42,10 @@ public class AdsTests
 		IAdsManager.Instance.ShowOnStart(delegate { calls++; }, 2, 0);
 		IAdsManager.Instance.ShowOnStart(delegate { calls++; }, 2, 0);
 		Assert.Equal(2, calls);
+
+		GoogleMobileAds.Api.InterstitialAd.NoFill = true;
+		Assert.True(IAdsManager.Instance.Show(null, 0, 0));
+		Assert.False(IAdsManager.Instance.Show(null, 0, 0));
 
 		BaseSettings.EnableAds.Value = false;
 		Assert.False(IAdsManager.Instance.Show(null, 0, 0));

@@ -30,6 +30,7 @@ public static class Game
 		EngineHost.Reset(DataPath);
 		ClearThrottles();
 		IAdsUtil.lastShowTime = AdsUtil.anyAdsLastShowTime = 0;
+		GoogleMobileAds.Api.InterstitialAd.NoFill = false;
 		log = new StringWriter();
 		Console.SetOut(TextWriter.Synchronized(log));
 		MainScene.Build();

@@ -47,9 +47,14 @@ public class ServiceTests
 	public void S2_AnErrorAnswerLeavesTheSettingsSyncUndone()
 	{
 		Game.Start();
+		Assert.True(Game.Until(SettingsSynced));
 		API.ParseHeaders["X-Parse-REST-API-Key"] = "wrong";
 		try
 		{
+			BaseSettings.SyncSettingsInterval.Value = 0;
+			Thread.Sleep(1100);
+			Game.ClearThrottles();
+			EngineHost.SendPause(false);
 			EngineHost.RunUntil(() => false, 2);
 			Assert.False(SettingsSynced());
 		}

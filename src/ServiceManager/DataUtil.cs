@@ -70,9 +70,8 @@ namespace ServiceManager
         
 		public static bool SettingsSyncAvailable()
         {            
-            // Reads under an empty key, so this is 0 unless that key was written, and then it
-            // always returns true.
-            int lastSyncSettings = ExtendedPlayerPrefs.GetInt(string.Empty);
+            // The time SettingsSynchronizer stores after its last successful sync; 0 before the first.
+            int lastSyncSettings = ExtendedPlayerPrefs.GetInt("key_last_sync_settings_time");
 
             if (lastSyncSettings == 0) 
             {

@@ -86,8 +86,8 @@ namespace ServiceManager
                 }
                
             }
-            // The ad and its handlers are created only once, so repeated calls never attach
-            // duplicate handlers.
+            // The ad and its handlers are created only while there is none, so repeated calls never
+            // attach duplicate handlers.
             if (interstitial == null)
             {
                 // Create an interstitial.
@@ -157,7 +157,10 @@ namespace ServiceManager
             print("Interstitial AdClosed");
             iAdsListenerManager.OnClosed(IAdsType.IAdMob);
             // Reloads as soon as the ad closes, so the next show does not wait for the 30-second
-            // loop.
+            // loop. An interstitial is single-use, so a new one is made first.
+            interstitial.Destroy();
+            interstitial = null;
+            InitInterstitial();
             RequestInterstitial();
         }
 

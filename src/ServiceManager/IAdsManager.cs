@@ -96,7 +96,7 @@ namespace ServiceManager
                 DataField adData = iAdsList[i];
                 if (adData.Key==IAdsSettings.PrioIAdmob.Key)
                 {
-                    if (!canShow || IAdmobWrapper.Instance.CanShow())
+                    if (canShow && IAdmobWrapper.Instance.CanShow())
                     {
                         IAdmobWrapper.Instance.Show();
                         return true;

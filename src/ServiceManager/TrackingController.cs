@@ -18,6 +18,9 @@ namespace ServiceManager{
 
         void Awake(){
             DontDestroyOnLoad(this.gameObject);   
+            // The engine sends OnApplicationPause(false) just after Awake; timing it from now keeps
+            // that launch event from counting a play on top of the one Start counts.
+            lastApplicationPausedTime = Util.GetCurrentSecondTime();
             GetLocation();         
         }
 

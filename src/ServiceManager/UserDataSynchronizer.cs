@@ -71,7 +71,7 @@ namespace ServiceManager
 
 				if(isSync && DataUtil.CanSync("SyncDB"))
 				{
-					DataUtil.UserDataSync.Value = true;
+					DataUtil.UserDataSync.Value = false;
 					StartCoroutine("IESyncDB");
 				}
 			}	
