@@ -38,7 +38,6 @@ namespace CrossPromoPopup{
 		/// </summary>
 		public IEnumerator IEDownloadSprite(){
 			string url = ImageUrl;
-			Sprite sprite = null;	
 			string fileName = CrossPromoUtil.GetFileName(url);
 			Texture2D texture = CrossPromoUtil.GetCachedImage(fileName);
 			if(texture == null){
@@ -67,8 +66,7 @@ namespace CrossPromoPopup{
 			}
 
 			if(texture != null){
-				sprite = CrossPromoUtil.ConvertTextureToSprite(texture);										
-				MyImageSprite = sprite;
+				MyImageSprite = CrossPromoUtil.ConvertTextureToSprite(texture);
 				IsReady = true;
 			}				
 		}

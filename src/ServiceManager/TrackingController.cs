@@ -69,8 +69,8 @@ namespace ServiceManager{
     
         int lastRefreshLocationTime
         {            
-            get{ string key = "key_last_refresh_location_time"; return ExtendedPlayerPrefs.GetInt(key, 0);}
-            set{ string key = "key_last_refresh_location_time"; ExtendedPlayerPrefs.SetInt(key, value);}
+            get{ return ExtendedPlayerPrefs.GetInt("key_last_refresh_location_time", 0);}
+            set{ ExtendedPlayerPrefs.SetInt("key_last_refresh_location_time", value);}
         }
 
         void GetLocation(){        
