@@ -59,7 +59,7 @@ namespace ServiceManager
                 
                 dic.Add("device_model", SystemInfo.deviceModel);
                 dic.Add("device_os", SystemInfo.operatingSystem);
-                dic.Add("device_name", SystemInfo.deviceName.ToString());
+                dic.Add("device_name", SystemInfo.deviceName);
                 dic.Add("device_memory", SystemInfo.systemMemorySize);
                 dic.Add("device_processor_count", SystemInfo.processorCount);
                 dic.Add("device_processor_type", SystemInfo.processorType);
